@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class RCCHoodCamera : MonoBehaviour {
+
+    void Start () {
+
+    }
+
+    void Update () {
+
+    }
+
+}
