@@ -53,10 +53,9 @@ public class GamePlayCanvasManager : MonoBehaviour
 			AudioListener.volume=0;
 		}
 
-		// "Vehicle" is 1-based here, so a stored 3 picks Ambulances[2]; an unset key reads 0 and
-		// gives index -1, which throws.
-		Ambulances [PlayerPrefs.GetInt ("Vehicle") - 1].SetActive (true);
-		CurrentVehicle = Ambulances [PlayerPrefs.GetInt ("Vehicle") - 1];
+		// "SelectedPlayer" is the menu's 0-based choice, so a stored 2 picks Ambulances[2].
+		Ambulances [PlayerPrefs.GetInt ("SelectedPlayer")].SetActive (true);
+		CurrentVehicle = Ambulances [PlayerPrefs.GetInt ("SelectedPlayer")];
 		totalearningtext.text = "$ "+PlayerPrefs.GetInt ("TotalEarning");
 		// Counts down once per second on scaled time, so the countdown halts whenever timeScale is
 		// 0.
@@ -204,7 +203,7 @@ public class GamePlayCanvasManager : MonoBehaviour
 	}
 	public void OnNextLevel(){
 		PlayerPrefs.SetInt ("level", PlayerPrefs.GetInt ("level") + 1);
-		PlayerPrefs.SetInt ("levelUnlock", PlayerPrefs.GetInt ("levelUnlock") + 1);
+		PlayerPrefs.SetInt ("ulevels", PlayerPrefs.GetInt ("ulevels") + 1);
 		Application.LoadLevel ("Loading");
 
 

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// Sets up the level from the "Level" pref, holds the enemy count that AimPoint decrements, and
+/// Sets up the level from the "level" pref, holds the enemy count that AimPoint decrements, and
 /// handles the UI buttons.
 /// </summary>
 public class SniperControl : MonoBehaviour {
@@ -66,44 +66,44 @@ public class SniperControl : MonoBehaviour {
         clickSound = Resources.Load("Button Click") as AudioClip;
 
                 
-        // Each level enables level child (Level - 1) and sets its own enemy count; that count must
+        // Each level enables level child (level - 1) and sets its own enemy count; that count must
         // match the enemies placed under the child, or the mission ends early or never.
-        if (PlayerPrefs.GetInt("Level") == 1)
+        if (PlayerPrefs.GetInt("level") == 1)
         {
             transform.position = new Vector3(191.87f, 5.47f, 153.44f);
             transform.localRotation = Quaternion.Euler(0f, 290f, 0f);
             level.GetChild(0).gameObject.SetActive(true);
             totallEnemies = 1;
         }
-        else if (PlayerPrefs.GetInt("Level") == 2)
+        else if (PlayerPrefs.GetInt("level") == 2)
         {
             transform.position = new Vector3(193.49f, 5.04f, 177.8f);
             transform.localRotation = Quaternion.Euler(0f, 253.91f, 0f);
             level.GetChild(1).gameObject.SetActive(true);
             totallEnemies = 2;
         }
-        else if (PlayerPrefs.GetInt("Level") == 3)
+        else if (PlayerPrefs.GetInt("level") == 3)
         {
             transform.position = new Vector3(159.9f, 5.15f, 186.3f);
             transform.localRotation = Quaternion.Euler(0f, 200f, 0f);
             level.GetChild(2).gameObject.SetActive(true);
             totallEnemies = 3;
         }
-        else if (PlayerPrefs.GetInt("Level") == 4)
+        else if (PlayerPrefs.GetInt("level") == 4)
         {
             transform.position = new Vector3(110.22f, 5.15f, 186.3f);
             transform.localRotation = Quaternion.Euler(0f, 200f, 0f);
             level.GetChild(3).gameObject.SetActive(true);
             totallEnemies = 4;
         }
-        else if (PlayerPrefs.GetInt("Level") == 5)
+        else if (PlayerPrefs.GetInt("level") == 5)
         {
             transform.position = new Vector3(191.87f, 5.47f, 153.44f);
             transform.localRotation = Quaternion.Euler(0f, 290f, 0f);
             level.GetChild(4).gameObject.SetActive(true);
             totallEnemies = 5;
         }
-        else if (PlayerPrefs.GetInt("Level") == 6)
+        else if (PlayerPrefs.GetInt("level") == 6)
         {
             transform.position = new Vector3(191.87f, 5.47f, 153.44f);
             transform.localRotation = Quaternion.Euler(7.891585f, 342.3824f, -1.077421f);
@@ -111,84 +111,84 @@ public class SniperControl : MonoBehaviour {
             totallEnemies = 1;
         }
 
-        else if (PlayerPrefs.GetInt("Level") == 7)
+        else if (PlayerPrefs.GetInt("level") == 7)
         {
             transform.position = new Vector3(191.87f, 5.47f, 153.44f);
             transform.localRotation = Quaternion.Euler(7.891585f, 342.3824f, -1.077421f);
             level.GetChild(6).gameObject.SetActive(true);
             totallEnemies = 2;
         }
-        else if (PlayerPrefs.GetInt("Level") == 8)
+        else if (PlayerPrefs.GetInt("level") == 8)
         {
             transform.position = new Vector3(135.58f, 6.21f, 169.16f);
             transform.localRotation = Quaternion.Euler(0f, 72.03f, 0f);
             level.GetChild(7).gameObject.SetActive(true);
             totallEnemies = 3;
         }
-        else if (PlayerPrefs.GetInt("Level") == 9)
+        else if (PlayerPrefs.GetInt("level") == 9)
         {
             transform.position = new Vector3(154.01f, 4.94f, 186.4f);
             transform.localRotation = Quaternion.Euler(0f, 110.67f, 0f);
             level.GetChild(8).gameObject.SetActive(true);
             totallEnemies = 4;
         }
-        else if (PlayerPrefs.GetInt("Level") == 10)
+        else if (PlayerPrefs.GetInt("level") == 10)
         {
             transform.position = new Vector3(265f, 3.1f, 173.5f);
             transform.localRotation = Quaternion.Euler(0f, 257.2f, 0f);
             level.GetChild(9).gameObject.SetActive(true);
             totallEnemies = 3;
         } 
-        else if (PlayerPrefs.GetInt("Level") == 11)
+        else if (PlayerPrefs.GetInt("level") == 11)
         {
             transform.position = new Vector3(275.5965f, 3.466072f, 133.3723f);
             transform.localRotation = Quaternion.Euler(0.1719666f, 291.5537f, 0f);
             level.GetChild(10).gameObject.SetActive(true);
             totallEnemies = 3;
         }
-        else if (PlayerPrefs.GetInt("Level") == 12)
+        else if (PlayerPrefs.GetInt("level") == 12)
         {
             transform.position = new Vector3(175.7f, 22.1f, 208.63f);
             transform.localRotation = Quaternion.Euler(37.74623f, 245.1114f, 3.051758E-05f);
             level.GetChild(11).gameObject.SetActive(true);
             totallEnemies = 3;
         }
-        else if (PlayerPrefs.GetInt("Level") == 13)
+        else if (PlayerPrefs.GetInt("level") == 13)
         {
             transform.position = new Vector3(175.7f, 22.1f, 208.63f);
             transform.localRotation = Quaternion.Euler(37.74623f, 245.1114f, 3.051758E-05f);
             level.GetChild(12).gameObject.SetActive(true);
             totallEnemies = 4;
         }
-        else if (PlayerPrefs.GetInt("Level") == 14)
+        else if (PlayerPrefs.GetInt("level") == 14)
         {
             transform.position = new Vector3(201.9481f, 4.987078f, 164.298f);
             transform.localRotation = Quaternion.Euler(7.494202f, 7.219269f, 0f);
             level.GetChild(13).gameObject.SetActive(true);
             totallEnemies = 5;
         }
-        else if (PlayerPrefs.GetInt("Level") == 15)
+        else if (PlayerPrefs.GetInt("level") == 15)
         {
             transform.position = new Vector3(207.6095f, 16.75141f, 180.9558f);
             transform.localRotation = Quaternion.Euler(22.72466f, 211.6606f, -1.525879E-05f);
             level.GetChild(14).gameObject.SetActive(true);
             totallEnemies = 7;
         }
-        else if (PlayerPrefs.GetInt("Level") == 16)
+        else if (PlayerPrefs.GetInt("level") == 16)
         {
             // Levels 16 and up, and any unknown value, set only the position, leaving
             // totallEnemies at its inspector value and enabling no level group.
             transform.position = new Vector3(177f, 2.47f, 152f);
         }
-        else if (PlayerPrefs.GetInt("Level") == 17)
+        else if (PlayerPrefs.GetInt("level") == 17)
         {
             transform.position = new Vector3(177f, 2.47f, 152f);
         }
-        else if (PlayerPrefs.GetInt("Level") == 18)
+        else if (PlayerPrefs.GetInt("level") == 18)
         {
             transform.position = new Vector3(177f, 2.47f, 152f);
         }
-        else if (PlayerPrefs.GetInt("Level") == 19)
+        else if (PlayerPrefs.GetInt("level") == 19)
         {
             transform.position = new Vector3(177f, 2.47f, 152f);
         }
@@ -300,7 +300,7 @@ public class SniperControl : MonoBehaviour {
             AudioListener.volume = 1;
         }
         
-        // Always reloads the "Level1" scene; the level played is picked by the Level pref in
+        // Always reloads the "Level1" scene; the level played is picked by the level pref in
         // Start.
         Application.LoadLevel("Level1");
     }
@@ -317,7 +317,7 @@ public class SniperControl : MonoBehaviour {
             AudioListener.volume = 1;
         }
        
-        Application.LoadLevel("MainMenu");
+        Application.LoadLevel("MainManu");
     }    
     
     public void Reload()
