@@ -63,11 +63,13 @@ namespace UnityEngine
             return index;
         }
 
-        /// <summary>Loads a scene at once, as the engine does for the first scene.</summary>
+        /// <summary>Loads a scene at once, as the engine does for the first scene, and runs its
+        /// first frame.</summary>
         public static void LoadNow(string name)
         {
             Load(SceneIndex(name));
             ApplyLoad();
+            Frame();
         }
 
         static void ApplyLoad()
