@@ -23,7 +23,7 @@ public static class Commands
                 case "scene": Engine.LoadNow(w[1]); break;
                 case "call": Call(w[1], w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
                 case "wait": Engine.Run(Number(w[1])); Console.WriteLine("waited " + w[1] + " s"); break;
-                case "key": Input.Release(Enum.Parse<KeyCode>(w[1])); Engine.Frame(); Console.WriteLine("released " + w[1]); break;
+                case "key": Engine.Release(Enum.Parse<KeyCode>(w[1])); Engine.Frame(); Console.WriteLine("released " + w[1]); break;
                 case "pref": Pref(w[1], string.Join(" ", w.Skip(2))); break;
                 case "move":
                     Object(w[1]).transform.position = new Vector3(Number(w[2]), Number(w[3]), Number(w[4]));

@@ -8,8 +8,6 @@ using UnityEngine.Advertisements;
 public class ADController : MonoBehaviour
 {
     public static ADController instance;
-    public string BannerPlacement = "banner";
-    public string InterstitialPlacement = "video";
 
     void Awake()
     {
@@ -19,7 +17,7 @@ public class ADController : MonoBehaviour
 
     public void RequestBanner()
     {
-        Advertisement.ShowBanner(BannerPlacement);
+        Advertisement.ShowBanner("banner");
     }
 
     public void DestroyBanner()
@@ -29,7 +27,7 @@ public class ADController : MonoBehaviour
 
     public void ShowAdAdmob()
     {
-        Advertisement.Show(InterstitialPlacement, null);
+        Advertisement.Show("video", null);
     }
 
     /// <summary>

@@ -25,7 +25,7 @@ namespace UnityEngine
         static long frame;
         static double fixedClock;
         /// <summary>Scaled seconds since the engine was reset.</summary>
-        public static double Clock { get; private set; }
+        internal static double Clock { get; private set; }
         public static int ActiveScene { get; private set; } = -1;
         public static IReadOnlyDictionary<string, object> Prefs => PlayerPrefs.Values;
 
@@ -44,6 +44,9 @@ namespace UnityEngine
 
         /// <summary>The active object of that name, else any object of that name.</summary>
         public static GameObject Find(string name) => GameObject.Find(name) ?? Objects.FirstOrDefault(o => o.name == name);
+
+        /// <summary>Releases a key: Input.GetKeyUp is true for it in the next frame.</summary>
+        public static void Release(KeyCode key) => Released.Add(key);
 
         public static IReadOnlyList<Component> Components(GameObject go) => go.components.ToList();
 

@@ -94,7 +94,6 @@ namespace UnityEngine
         public static Touch[] touches => Array.Empty<Touch>();
         /// <summary>True in the frame after the start releases the key.</summary>
         public static bool GetKeyUp(KeyCode key) => Engine.Released.Contains(key);
-        public static void Release(KeyCode key) => Engine.Released.Add(key);
     }
 
     public enum KeyCode { R }
