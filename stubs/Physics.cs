@@ -47,7 +47,8 @@ namespace UnityEngine
             {
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
                 float[] o = { origin.x, origin.y, origin.z }, dir = { d.x, d.y, d.z };
-                float[] lo = { box.min.x, box.min.y, box.min.z }, hi = { box.max.x, box.max.y, box.max.z };
+                Vector3 min = box.min, max = box.max;
+                float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
                 for (int a = 0; a < 3; a++)
                 {
                     if (Math.Abs(dir[a]) < 1e-9f)
