@@ -204,11 +204,14 @@ namespace UnityEngine
             Advance(r);
         }
 
-        static void Advance(Routine r)
+        /// <summary>Runs the routine to its next yield; with waitFirst, only once what it waits
+        /// for is over. What it throws, its wait included, is logged and ends it.</summary>
+        static void Advance(Routine r, bool waitFirst = false)
         {
-            r.frame = frame;
             try
             {
+                if (waitFirst && !Ready(r)) return;
+                r.frame = frame;
                 if (!r.body.MoveNext()) { routines.Remove(r); return; }
                 if (r.body.Current is WaitForSeconds w) r.until = Clock + w.seconds;
             }
@@ -222,11 +225,11 @@ namespace UnityEngine
             foreach (var r in routines.ToList())
             {
                 if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { routines.Remove(r); continue; }
-                if (r.frame == frame) continue;
-                object wait = r.body.Current;
-                bool ready = wait is WaitForSeconds ? Clock + 1e-6 >= r.until : wait is WaitUntil u ? u.predicate() : true;
-                if (ready) Advance(r);
+                if (r.frame != frame) Advance(r, true);
             }
         }
+
+        static bool Ready(Routine r) =>
+            r.body.Current is WaitForSeconds ? Clock + 1e-6 >= r.until : !(r.body.Current is WaitUntil u) || u.predicate();
     }
 }
