@@ -84,7 +84,7 @@ namespace UnityEngine
             building = true;
             try { scenes[index].build(); }
             finally { building = false; }
-            foreach (var go in Objects.ToList()) Refresh(go);
+            foreach (var go in Objects.Where(o => o.transform.parent is null).ToList()) Refresh(go);
             Console.WriteLine("scene " + scenes[index].name);
         }
 
