@@ -202,7 +202,7 @@ public static class Scenes
         markers.tag = "noob";
         for (int i = 0; i < 3; i++)
         {
-            Box("Checkpoint" + i, targets.transform, "BigCube", new Vector3(100, 0, 50 * (i + 1)), new Vector3(6, 4, 2));
+            Box("Checkpoint" + i, targets.transform, "BigCube", new Vector3(100, 0, 50 * (i + 1)), new Vector3(6, 4, 2)).SetActive(false);
             Make("Marker" + i, markers.transform);
         }
         var traffic = Make<TrafficKilled>("TrafficCar");

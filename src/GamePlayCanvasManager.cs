@@ -36,6 +36,7 @@ public class GamePlayCanvasManager : MonoBehaviour
 	public static bool up =false;
 	public static bool down =false;
 	public int CheckPoint;
+	Coroutine pausing;
 
 	void Awake(){
 
@@ -171,7 +172,7 @@ public class GamePlayCanvasManager : MonoBehaviour
 	public void OnGamePause(){
 		
 		pauseDial.SetActive (true);
-		StartCoroutine (OnLateGamePause (1));
+		pausing = StartCoroutine (OnLateGamePause (1));
 	}
 
 	public void OnGameOver(){
@@ -193,6 +194,7 @@ public class GamePlayCanvasManager : MonoBehaviour
 
 	public void OnGameResume(){
 		pauseDial.SetActive (false);
+		StopCoroutine (pausing);
 
 		Time.timeScale = 1.0f;
 		AudioListener.pause = false;
@@ -203,7 +205,8 @@ public class GamePlayCanvasManager : MonoBehaviour
 	}
 	public void OnNextLevel(){
 		PlayerPrefs.SetInt ("level", PlayerPrefs.GetInt ("level") + 1);
-		PlayerPrefs.SetInt ("ulevels", PlayerPrefs.GetInt ("ulevels") + 1);
+		if (PlayerPrefs.GetInt ("level") > PlayerPrefs.GetInt ("ulevels"))
+			PlayerPrefs.SetInt ("ulevels", PlayerPrefs.GetInt ("ulevels") + 1);
 		Application.LoadLevel ("Loading");
 
 

@@ -71,7 +71,7 @@ public class Hostage : MonoBehaviour {
                 Free();
 
                 // Compared by name, so waypoint names must be unique in this group.
-                if (col.gameObject.name == waypoints.GetChild(waypoints.childCount - 1).gameObject.name)
+                if (col.gameObject.name == waypoints.GetChild(waypoints.childCount - 1).gameObject.name && !IsInvoking("MissionComplete"))
                 {
                     anim.SetTrigger("Applase");
                     Invoke("MissionComplete", 2);

@@ -50,15 +50,14 @@ public class PlayerTasks : MonoBehaviour {
 	void OnTriggerEnter(Collider col){
 		if (col.gameObject.tag=="BigCube") {
 			// Each hit adds 250, and the running total is saved as "Earning", which the canvas
-			// manager adds to TotalEarning.
+			// manager adds to TotalEarning once the last checkpoint completes the level.
 			curentearning = curentearning + 250;
 			PlayerPrefs.SetInt ("Earning", curentearning);
-			levelcomplete = true;
 			// Reaching the CheckPoint index ends the run with the vehicle frozen; any other hit
 			// freezes it for 2 seconds and moves on. With CheckPoint 0, the first hit ends the
 			// level.
 			if (targetpointer == gameplayscript.CheckPoint) {
-
+				levelcomplete = true;
 				gameObject.GetComponent<Rigidbody> ().isKinematic = true;
 				StartCoroutine(Stop());
 			} else {
@@ -68,6 +67,7 @@ public class PlayerTasks : MonoBehaviour {
 				// as targets passed.
 				fruitPoints[targetpointer].SetActive (false);
 				targetpointer++;
+				TargetPoints [targetpointer].SetActive (true);
 				StartCoroutine (dontStop ());
 			}
 		}

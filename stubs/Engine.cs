@@ -18,7 +18,7 @@ namespace UnityEngine
         public static readonly List<string> Errors = new List<string>();
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static readonly List<Timer> timers = new List<Timer>();
-        static readonly List<Routine> routines = new List<Routine>();
+        static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static bool building;
         static int pending = -1;
@@ -195,18 +195,22 @@ namespace UnityEngine
             }
         }
 
-        class Routine { public MonoBehaviour owner; public IEnumerator body; public long frame; public double until; }
+        internal static bool Invoking(MonoBehaviour owner, string method) =>
+            timers.Any(t => t.owner == owner && t.method == method);
 
-        internal static void StartRoutine(MonoBehaviour owner, IEnumerator body)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body)
         {
-            var r = new Routine { owner = owner, body = body };
+            var r = new Coroutine { owner = owner, body = body };
             routines.Add(r);
             Advance(r);
+            return r;
         }
+
+        internal static void StopRoutine(Coroutine r) => routines.Remove(r);
 
         /// <summary>Runs the routine to its next yield; with waitFirst, only once what it waits
         /// for is over. What it throws, its wait included, is logged and ends it.</summary>
-        static void Advance(Routine r, bool waitFirst = false)
+        static void Advance(Coroutine r, bool waitFirst = false)
         {
             try
             {
@@ -229,7 +233,7 @@ namespace UnityEngine
             }
         }
 
-        static bool Ready(Routine r) =>
+        static bool Ready(Coroutine r) =>
             r.body.Current is WaitForSeconds ? Clock + 1e-6 >= r.until : !(r.body.Current is WaitUntil u) || u.predicate();
     }
 }

@@ -142,9 +142,11 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
         public void Invoke(string methodName, float time) => Engine.AddTimer(this, methodName, time, 0);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddTimer(this, methodName, time, repeatRate);
-        public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
-        public void StartCoroutine(string methodName) =>
+        public bool IsInvoking(string methodName) => Engine.Invoking(this, methodName);
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+        public Coroutine StartCoroutine(string methodName) =>
             Engine.StartRoutine(this, (IEnumerator)Engine.Method(GetType(), methodName, 0).Invoke(this, null));
+        public void StopCoroutine(Coroutine routine) => Engine.StopRoutine(routine);
     }
 
     public class Transform : Component, IEnumerable

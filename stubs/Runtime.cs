@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's runtime services that the game's scripts call: time, saved
 // values, scenes, assets in Resources/, input, screen, logging, gizmos, audio, animator and camera.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -12,6 +13,12 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
         /// <summary>The frame's length in scaled seconds; the fixed step inside FixedUpdate.</summary>
         public static float deltaTime { get; internal set; }
+    }
+
+    /// <summary>A running coroutine: its body, the frame it last ran in and when its wait ends.</summary>
+    public sealed class Coroutine
+    {
+        internal MonoBehaviour owner; internal IEnumerator body; internal long frame; internal double until;
     }
 
     public sealed class WaitForSeconds

@@ -35,21 +35,23 @@ public class DrivingModeTests : Play
     [Fact]
     public void CheckpointsEarnAndTheLastOneCompletesTheLevel()
     {
-        Boot("pref level 1", "scene GamePlay", "set GamePlayCanvas CheckPoint 1", "move Vehicle0 100 0 50", "wait 0.1");
+        Boot("pref level 1", "scene GamePlay", "set GamePlayCanvas CheckPoint 1");
+        Assert.False(Active("Checkpoint1"));
+        Do("move Vehicle0 100 0 50", "wait 0.1");
         var body = Get<Rigidbody>("Vehicle0");
         Assert.Equal(250, Int("Earning"));
-        Assert.Equal(250, Int("TotalEarning"));
-        Assert.Equal("$ 250", Text("TotalEarningText"));
+        Assert.Equal(0, Int("TotalEarning"));
         Assert.False(Active("Checkpoint0"));
         Assert.False(Active("Marker0"));
+        Assert.True(Active("Checkpoint1"));
         Assert.True(body.isKinematic);
         Do("wait 2");
         Assert.False(body.isKinematic);
 
         Do("move Vehicle0 100 0 100", "wait 0.1");
         Assert.Equal(500, Int("Earning"));
-        Assert.Equal(750, Int("TotalEarning"));
-        Assert.True(Active("Checkpoint1"));
+        Assert.Equal(500, Int("TotalEarning"));
+        Assert.Equal("$ 500", Text("TotalEarningText"));
         Assert.True(body.isKinematic);
         Assert.False(Active("LevelComplete"));
         Do("wait 1");
@@ -83,6 +85,8 @@ public class DrivingModeTests : Play
         Assert.False(Active("PauseDial"));
         Assert.Equal(1, Time.timeScale);
         Assert.False(AudioListener.pause);
+        Do("call GamePlayCanvas OnGamePause", "wait 0.5", "call GamePlayCanvas OnGameResume", "wait 1");
+        Assert.Equal(1, Time.timeScale);
 
         Do("call GamePlayCanvas OnLevelComplete");
         Assert.True(Active("LevelCompleteDial"));
@@ -98,7 +102,9 @@ public class DrivingModeTests : Play
         Assert.Equal(4, Int("level"));
         Assert.Equal(3, Int("ulevels"));
         Assert.Equal("Loading", Scene);
-        Do("scene GamePlay", "call GamePlayCanvas OnGameReplay", "wait 0.1");
+        Do("pref level 1", "scene GamePlay", "call GamePlayCanvas OnNextLevel");
+        Assert.Equal(3, Int("ulevels"));
+        Do("wait 0.1", "scene GamePlay", "call GamePlayCanvas OnGameReplay", "wait 0.1");
         Assert.Equal("Loading", Scene);
         Do("scene GamePlay", "call GamePlayCanvas MainMenu", "wait 0.1");
         Assert.Equal("MainManu", Scene);
