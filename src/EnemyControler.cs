@@ -118,11 +118,11 @@ public class EnemyControler : MonoBehaviour {
 
             aud.PlayOneShot(fire);
 
-            var muzzelFlesh = Instantiate(Resources.Load("Gun"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-            muzzelFlesh.transform.parent = muzzlePosition;
-            muzzelFlesh.transform.localPosition = new Vector3(0, 0, 0);
+            var muzzleFlash = Instantiate(Resources.Load("Gun"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            muzzleFlash.transform.parent = muzzlePosition;
+            muzzleFlash.transform.localPosition = new Vector3(0, 0, 0);
             Vector3 rot = new Vector3(0, 0, 270);
-            muzzelFlesh.transform.localEulerAngles = rot;
+            muzzleFlash.transform.localEulerAngles = rot;
 
             // Hostage.Dead counts its own calls, so the second shot does not repeat the death.
             hostage.GetComponent<Hostage>().Dead();           

@@ -16,8 +16,8 @@ public class RCC_AIBrakeZonesContainer : MonoBehaviour {
             Gizmos.matrix = brakeZones[i].transform.localToWorldMatrix;
             // Translucent red, with an alpha of 0.25.
             Gizmos.color = new Color(255f / 255f, 0 / 255f, 0f / 255f, .25f);
-            Vector3 center = brakeZones[i].GetComponent<BoxCollider>().size;
-            Gizmos.DrawCube(Vector3.zero, center);
+            Vector3 size = brakeZones[i].GetComponent<BoxCollider>().size;
+            Gizmos.DrawCube(Vector3.zero, size);
         }
 
     }
