@@ -121,8 +121,7 @@ public class EnemyControler : MonoBehaviour {
             var muzzleFlash = Instantiate(Resources.Load("Gun"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
             muzzleFlash.transform.parent = muzzlePosition;
             muzzleFlash.transform.localPosition = new Vector3(0, 0, 0);
-            Vector3 rot = new Vector3(0, 0, 270);
-            muzzleFlash.transform.localEulerAngles = rot;
+            muzzleFlash.transform.localEulerAngles = new Vector3(0, 0, 270);
 
             // Hostage.Dead counts its own calls, so the second shot does not repeat the death.
             hostage.GetComponent<Hostage>().Dead();           

@@ -235,15 +235,13 @@ public class GameManagerScriptForSniper : MonoBehaviour, IEventSystemHandler
         // Image clamps fillAmount to 0..1 and the step is 0.25, so IndexZoom stays in 0..4; a fill
         // of 0.75 gives zoom index 3.
         ZoomFillerImage.fillAmount += 0.25f;  
-        float Temp = ZoomFillerImage.fillAmount * 4;
-        CurrentGun.IndexZoom = (int)Temp;
+        CurrentGun.IndexZoom = (int)(ZoomFillerImage.fillAmount * 4);
         print(CurrentGun.IndexZoom);
     }
     public void ZoomOut(BaseEventData bed)
     {
         ZoomFillerImage.fillAmount -= 0.25f;
-        float Temp = ZoomFillerImage.fillAmount * 4;
-        CurrentGun.IndexZoom = (int)Temp;
+        CurrentGun.IndexZoom = (int)(ZoomFillerImage.fillAmount * 4);
         print(CurrentGun.IndexZoom);
 
     }
