@@ -356,8 +356,8 @@ public class GameManagerScriptForSniper : MonoBehaviour, IEventSystemHandler
         timertext.text = timer +" Sec";
         if (timer <= 0)
         {
-            // The failed-panel check makes the timeout branch run once; timer is pinned at 0 after
-            // that.
+            // The failed-panel check makes the timeout branch run once; timer is set to 0 here, and
+            // CalculateTime keeps counting it down below 0 after that.
             if (!failedpanel.activeInHierarchy)
             {
                 ADController.instance.ShowUnity("video", 0);
