@@ -43,10 +43,10 @@ namespace UnityEngine
         {
             hitInfo = default;
             Vector3 d = direction.normalized;
+            float[] o = { origin.x, origin.y, origin.z }, dir = { d.x, d.y, d.z };
             foreach (var box in Live())
             {
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
-                float[] o = { origin.x, origin.y, origin.z }, dir = { d.x, d.y, d.z };
                 Vector3 min = box.min, max = box.max;
                 float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
                 for (int a = 0; a < 3; a++)
